@@ -1,0 +1,151 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace UniversalPictureDownloader
+{
+    /// <summary>
+    /// Opens the code page in a hidden browser, submits the code, collects the gallery's image
+    /// links and saves each one in the application folder as a numbered JPEG.
+    /// </summary>
+    class code_portraitbox
+    {
+        string Code;
+        WebClient web = new WebClient();
+        WebBrowser collector = new WebBrowser();
+
+        //List for all the links to all the pics
+
+        List<string> Queue = new List<string>();
+
+        public code_portraitbox(string code)
+        {
+            Code = code;
+            collector.ScriptErrorsSuppressed = true;
+            // Fires for every loaded document: first the code page, then the gallery page that
+            // follows the submit.
+            collector.DocumentCompleted += collector_navigated;
+            collector.Navigate("https://code.portraitbox.com/");
+        }
+
+        public string Download()
+        {
+            try
+            {
+                foreach (String Link in Queue)
+                {
+                    // The name is worked out again before each file, so each download takes the
+                    // number after the files already saved.
+                    web.DownloadFile(Link.ToString(), GetNextName() + ".jpg");
+                }
+                return "Success";
+            }
+            catch (Exception e)
+            {
+                return "Failure\n(" + e.ToString() + ")";
+            }
+
+        }
+
+        void collector_navigated(Object sender, WebBrowserDocumentCompletedEventArgs e)
+        {
+            // Only the start page gets the code typed in and submitted; any other URL is read as
+            // the gallery.
+            if (collector.Url == new Uri("https://code.portraitbox.com/"))
+            {
+                HtmlElement MainDiv = collector.Document.GetElementById("inputfield");
+                foreach (HtmlElement element in MainDiv.GetElementsByTagName("input"))
+                {   
+
+                    if (element.GetAttribute("type").Equals("text"))
+                    {
+                        element.InnerText = Code;
+                    }
+                }
+
+                foreach (HtmlElement element in MainDiv.GetElementsByTagName("button"))
+                {
+                    if (element.GetAttribute("type").Equals("submit"))
+                    {
+                        element.InvokeMember("Click");
+                    }
+                }
+            }
+            else {
+                foreach (HtmlElement element in collector.Document.GetElementsByTagName("div"))
+                {
+                    if (element.GetAttribute("className") == "masonry-item big vertical")
+                    {
+                        // Skips data-original= and the quote after it, so data-original="a.jpg"
+                        // leaves a.jpg" and the rest.
+                        string Remaining = element.InnerHtml.Substring(element.InnerHtml.IndexOf("data-original=") + "data-original=".Length).Substring(1);
+                        
+                        string Link = Remaining.Substring(0, Remaining.IndexOf("\""));
+
+                        QueueAdd(Link);
+                    }
+                }
+                Download();
+            }
+        }
+            
+
+        void QueueAdd(String String)
+        {
+            Queue.Add(String);
+        }
+
+        /// <summary>
+        /// Returns one more than the highest number among the .jpg names in the application folder,
+        /// 1 if there are none, and 0 if reading or parsing fails. Example: 3.jpg and 12.jpg give
+        /// 13.
+        /// </summary>
+        int GetNextName()
+        {
+            try
+            {
+                DirectoryInfo info = new DirectoryInfo(AppContext.BaseDirectory);
+                FileInfo[] Infos = info.GetFiles();
+
+                int Number;
+
+                if (info.GetFiles("*.jpg").Length != 0)
+                {
+
+                    List<int> Indexes = new List<int>();
+                    Infos = info.GetFiles("*.jpg");
+                    for (int i = 0; i < Infos.Length; i++)
+                    {
+                        FileInfo Info = Infos[i];
+
+                        // The part before the first dot must be a whole number.
+                        string str = Info.Name.Substring(0, Info.Name.IndexOf("."));
+
+                        if (str.Length == 1)
+                        {
+                            str = "0" + str;
+                        }
+
+                        int Index = Convert.ToInt32(str);
+
+                        Indexes.Add(Index);
+                    }
+                    Indexes.Sort();
+                    Number = Indexes.Last() + 1;
+                }
+                else
+                {
+                    Number = 1;
+                }
+
+                return Number;
+            }
+            catch (Exception) {
+                return 0;
+            }
+        }
+    }
+}
