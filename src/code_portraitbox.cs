@@ -14,6 +14,8 @@ namespace UniversalPictureDownloader
     class code_portraitbox
     {
         string Code;
+        // The site's address; PORTRAITBOX_URL points it elsewhere, such as a stand-in on this machine.
+        string Address = Environment.GetEnvironmentVariable("PORTRAITBOX_URL") ?? "https://code.portraitbox.com/";
         WebClient web = new WebClient();
         WebBrowser collector = new WebBrowser();
 
@@ -28,7 +30,7 @@ namespace UniversalPictureDownloader
             // Fires for every loaded document: first the code page, then the gallery page that
             // follows the submit.
             collector.DocumentCompleted += collector_navigated;
-            collector.Navigate("https://code.portraitbox.com/");
+            collector.Navigate(Address);
         }
 
         public string Download()
@@ -39,7 +41,7 @@ namespace UniversalPictureDownloader
                 {
                     // The name is worked out again before each file, so each download takes the
                     // number after the files already saved.
-                    web.DownloadFile(Link.ToString(), GetNextName() + ".jpg");
+                    web.DownloadFile(Link.ToString(), Path.Combine(AppContext.BaseDirectory, GetNextName() + ".jpg"));
                 }
                 return "Success";
             }
@@ -54,7 +56,7 @@ namespace UniversalPictureDownloader
         {
             // Only the start page gets the code typed in and submitted; any other URL is read as
             // the gallery.
-            if (collector.Url == new Uri("https://code.portraitbox.com/"))
+            if (collector.Url == new Uri(Address))
             {
                 HtmlElement MainDiv = collector.Document.GetElementById("inputfield");
                 foreach (HtmlElement element in MainDiv.GetElementsByTagName("input"))
