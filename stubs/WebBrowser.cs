@@ -79,21 +79,11 @@ namespace UniversalPictureDownloader
         }
 
         /// <summary>
-        /// On an input this sets the value, as the real control does.
+        /// Set on an input, the only place it is set; it sets the value, as the real control does.
         /// </summary>
         public string InnerText
         {
-            set
-            {
-                if (element is IHtmlInputElement input)
-                {
-                    input.Value = value;
-                }
-                else
-                {
-                    element.TextContent = value;
-                }
-            }
+            set { ((IHtmlInputElement)element).Value = value; }
         }
 
         public string InnerHtml
@@ -120,16 +110,9 @@ namespace UniversalPictureDownloader
         /// </summary>
         public object InvokeMember(string methodName)
         {
-            if (methodName == "Click")
+            if (methodName == "Click" && element is IHtmlButtonElement button && button.Type == "submit" && button.Form != null)
             {
-                if (element is IHtmlButtonElement button && button.Type == "submit" && button.Form != null)
-                {
-                    browser.Load(button.Form.SubmitAsync(button));
-                }
-                else if (element is IHtmlElement html)
-                {
-                    html.DoClick();
-                }
+                browser.Load(button.Form.SubmitAsync(button));
             }
             return null;
         }
