@@ -90,7 +90,12 @@ namespace UniversalPictureDownloader
                         QueueAdd(Link);
                     }
                 }
-                Download();
+                // A failed download stops the rest; the user is told why.
+                string Result = Download();
+                if (Result != "Success")
+                {
+                    MessageBox.Show(Result);
+                }
             }
         }
             
@@ -102,7 +107,7 @@ namespace UniversalPictureDownloader
 
         /// <summary>
         /// Returns one more than the highest number among the .jpg names in the application folder,
-        /// 1 if there are none, and 0 if reading or parsing fails. Example: 3.jpg and 12.jpg give
+        /// 1 if there are none, and 0 if reading fails. Example: 3.jpg, 12.jpg and cover.jpg give
         /// 13.
         /// </summary>
         int GetNextName()
@@ -123,7 +128,8 @@ namespace UniversalPictureDownloader
                     {
                         FileInfo Info = Infos[i];
 
-                        // The part before the first dot must be a whole number.
+                        // The part before the first dot is the number; a name where it is not a
+                        // whole number, such as cover.jpg, takes none.
                         string str = Info.Name.Substring(0, Info.Name.IndexOf("."));
 
                         if (str.Length == 1)
@@ -131,12 +137,13 @@ namespace UniversalPictureDownloader
                             str = "0" + str;
                         }
 
-                        int Index = Convert.ToInt32(str);
-
-                        Indexes.Add(Index);
+                        if (int.TryParse(str, out int Index))
+                        {
+                            Indexes.Add(Index);
+                        }
                     }
                     Indexes.Sort();
-                    Number = Indexes.Last() + 1;
+                    Number = Indexes.DefaultIfEmpty(0).Last() + 1;
                 }
                 else
                 {

@@ -74,6 +74,10 @@ namespace UniversalPictureDownloader.Tests
         {
             window.Dispose();
             RemovePictures();
+            if (Directory.Exists(Path.Combine(Folder, "1.jpg")))
+            {
+                Directory.Delete(Path.Combine(Folder, "1.jpg"));
+            }
         }
 
         static void RemovePictures()
@@ -136,6 +140,7 @@ namespace UniversalPictureDownloader.Tests
         [Fact]
         public void EnterInTheCodeBoxSavesAfterTheHighestNumber()
         {
+            File.WriteAllBytes(Path.Combine(Folder, "cover.jpg"), new byte[0]);
             File.WriteAllBytes(Path.Combine(Folder, "3.jpg"), new byte[0]);
             File.WriteAllBytes(Path.Combine(Folder, "12.jpg"), new byte[0]);
             Type("SAMPLE");
@@ -143,6 +148,32 @@ namespace UniversalPictureDownloader.Tests
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window.Controls["Box1"], new object[] { new KeyEventArgs(Keys.Enter) });
 
             AssertSaved(13);
+        }
+
+        [Fact]
+        public void AFailedDownloadIsShownToTheUser()
+        {
+            // A folder named 1.jpg stands where the first picture is to be saved.
+            Directory.CreateDirectory(Path.Combine(Folder, "1.jpg"));
+            bool shown = false;
+            using (System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                closer.Tick += delegate
+                {
+                    foreach (Form message in Application.OpenForms.Cast<Form>().Where(form => form != window).ToList())
+                    {
+                        shown = true;
+                        message.Close();
+                    }
+                };
+                closer.Start();
+                Type("SAMPLE");
+                ((Button)window.Controls["dwn_btn"]).PerformClick();
+                Pump();
+            }
+
+            Assert.True(shown);
+            Assert.Empty(Pictures());
         }
 
         [Fact]
