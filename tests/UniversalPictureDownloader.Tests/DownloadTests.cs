@@ -74,10 +74,6 @@ namespace UniversalPictureDownloader.Tests
         {
             window.Dispose();
             RemovePictures();
-            if (Directory.Exists(Path.Combine(Folder, "1.jpg")))
-            {
-                Directory.Delete(Path.Combine(Folder, "1.jpg"));
-            }
         }
 
         static void RemovePictures()
@@ -85,6 +81,10 @@ namespace UniversalPictureDownloader.Tests
             foreach (string picture in Directory.GetFiles(Folder, "*.jpg"))
             {
                 File.Delete(picture);
+            }
+            foreach (string folder in Directory.GetDirectories(Folder, "*.jpg"))
+            {
+                Directory.Delete(folder);
             }
         }
 
