@@ -29,7 +29,7 @@ namespace UniversalPictureDownloader
             collector.ScriptErrorsSuppressed = true;
             // Fires for every loaded document: first the code page, then the gallery page that
             // follows the submit.
-            collector.DocumentCompleted += collector_navigated;
+            collector.DocumentCompleted += collector_DocumentCompleted;
             collector.Navigate(Address);
         }
 
@@ -52,7 +52,7 @@ namespace UniversalPictureDownloader
 
         }
 
-        void collector_navigated(Object sender, WebBrowserDocumentCompletedEventArgs e)
+        void collector_DocumentCompleted(Object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             // Only the start page gets the code typed in and submitted; any other URL is read as
             // the gallery.
