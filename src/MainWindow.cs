@@ -41,8 +41,8 @@ namespace UniversalPictureDownloader
             // Only this listed site has a handler; any other selection does nothing.
             if (SelectionMenu.SelectedItem == "code.portraitbox")
             {
-                code_portraitbox code = new code_portraitbox(Box1.Text);
-                code.Download();
+                code_portraitbox downloader = new code_portraitbox(Box1.Text);
+                downloader.Download();
             }
         }
 

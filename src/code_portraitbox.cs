@@ -100,9 +100,9 @@ namespace UniversalPictureDownloader
         }
             
 
-        void QueueAdd(String String)
+        void QueueAdd(String link)
         {
-            Queue.Add(String);
+            Queue.Add(link);
         }
 
         /// <summary>
