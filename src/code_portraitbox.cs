@@ -41,7 +41,7 @@ namespace UniversalPictureDownloader
                 {
                     // The name is worked out again before each file, so each download takes the
                     // number after the files already saved.
-                    web.DownloadFile(Link.ToString(), Path.Combine(AppContext.BaseDirectory, GetNextName() + ".jpg"));
+                    web.DownloadFile(Link, Path.Combine(AppContext.BaseDirectory, GetNextName() + ".jpg"));
                 }
                 return "Success";
             }
@@ -115,15 +115,14 @@ namespace UniversalPictureDownloader
             try
             {
                 DirectoryInfo info = new DirectoryInfo(AppContext.BaseDirectory);
-                FileInfo[] Infos = info.GetFiles();
+                FileInfo[] Infos = info.GetFiles("*.jpg");
 
                 int Number;
 
-                if (info.GetFiles("*.jpg").Length != 0)
+                if (Infos.Length != 0)
                 {
 
                     List<int> Indexes = new List<int>();
-                    Infos = info.GetFiles("*.jpg");
                     for (int i = 0; i < Infos.Length; i++)
                     {
                         FileInfo Info = Infos[i];
